@@ -28,10 +28,21 @@ namespace VimbaBootstrapperUI
         /// </summary>
         private void InitializeComponent()
         {
+            this.m_lblMessage = new System.Windows.Forms.Label();
             this.SuspendLayout();
+            // 
+            // m_lblMessage
+            // 
+            this.m_lblMessage.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.m_lblMessage.Location = new System.Drawing.Point(0, 0);
+            this.m_lblMessage.Name = "m_lblMessage";
+            this.m_lblMessage.Size = new System.Drawing.Size(562, 133);
+            this.m_lblMessage.TabIndex = 0;
+            this.m_lblMessage.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // FailedPanel
             // 
+            this.Controls.Add(this.m_lblMessage);
             this.Name = "FailedPanel";
             this.Size = new System.Drawing.Size(562, 133);
             this.ResumeLayout(false);
@@ -39,5 +50,7 @@ namespace VimbaBootstrapperUI
         }
 
         #endregion
+
+        private System.Windows.Forms.Label m_lblMessage;
     }
 }

@@ -18,5 +18,14 @@ namespace VimbaBootstrapperUI
             // designer size 562x133.
             Dock = DockStyle.Fill;
         }
+
+        /// <summary>
+        /// What failed, with its status and where the log file is.
+        /// </summary>
+        public string Message
+        {
+            get { return m_lblMessage.Text; }
+            set { m_lblMessage.Text = value; }
+        }
     }
 }

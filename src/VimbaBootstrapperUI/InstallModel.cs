@@ -495,7 +495,7 @@ namespace VimbaBootstrapperUI
             }
         }
 
-        public override void OnError(ErrorEventArgs args)
+        public override void OnError(Microsoft.Tools.WindowsInstallerXml.Bootstrapper.ErrorEventArgs args)
         {
             using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
@@ -672,40 +672,44 @@ namespace VimbaBootstrapperUI
                 }
 
                 // Set requested states of required featured (recursively)
-                foreach (FeatureMapping.Feature feature in m_featureMapping.Features)
+                // The passes repeat until no requirement changes, so a chain A needs B needs C is
+                // followed whatever the order of the features in the mapping.
+                bool requirementsChanged;
+                do
                 {
-                    // Requirements are followed in one pass, in the order features appear in the
-                    // mapping. In a chain A needs B needs C, C is set to Local only if B's mapping
-                    // entry comes after A's, because B must already be Local when its own entry is
-                    // visited.
-                    foreach (FeatureInfo featureInfo in GetFeatureInfos(feature.Name))
+                    requirementsChanged = false;
+                    foreach (FeatureMapping.Feature feature in m_featureMapping.Features)
                     {
-                        // Only features already requested Local pull in their requirements.
-                        // Requirements are only ever raised to Local here, never lowered.
-                        if (featureInfo.RequestedState == FeatureState.Local)
+                        foreach (FeatureInfo featureInfo in GetFeatureInfos(feature.Name))
                         {
-                            if (feature.RequiredFeatures != null)
+                            // Only features already requested Local pull in their requirements.
+                            // Requirements are only ever raised to Local here, never lowered.
+                            if (featureInfo.RequestedState == FeatureState.Local)
                             {
-                                foreach (string requiredFeatureName in feature.RequiredFeatures)
+                                if (feature.RequiredFeatures != null)
                                 {
-                                    // A requirement is looked up only inside the same package as
-                                    // the requiring feature. A feature of the same name in another
-                                    // package is left as it is.
-                                    FeatureInfo requiredFeature = GetFeatureInfo(featureInfo.PackageId, requiredFeatureName);
-                                    if (requiredFeature != null)
+                                    foreach (string requiredFeatureName in feature.RequiredFeatures)
                                     {
-                                        requiredFeature.RequestedState = FeatureState.Local;
-                                        m_logger.Log(String.Format("Set requested state of feature '{0}' in package '{1}' to {2}, because it is required by feature '{3}'.", requiredFeature.FeatureId, requiredFeature.PackageId, requiredFeature.RequestedState, featureInfo.FeatureId));
-                                    }
-                                    else
-                                    {
-                                        m_logger.Log(String.Format("Warning: feature '{0}' required by feature '{1}' not found in package '{2}'!", requiredFeatureName, featureInfo.FeatureId, featureInfo.PackageId));
+                                        // A requirement is looked up only inside the same package as
+                                        // the requiring feature. A feature of the same name in another
+                                        // package is left as it is.
+                                        FeatureInfo requiredFeature = GetFeatureInfo(featureInfo.PackageId, requiredFeatureName);
+                                        if (requiredFeature != null)
+                                        {
+                                            requirementsChanged |= (requiredFeature.RequestedState != FeatureState.Local);
+                                            requiredFeature.RequestedState = FeatureState.Local;
+                                            m_logger.Log(String.Format("Set requested state of feature '{0}' in package '{1}' to {2}, because it is required by feature '{3}'.", requiredFeature.FeatureId, requiredFeature.PackageId, requiredFeature.RequestedState, featureInfo.FeatureId));
+                                        }
+                                        else
+                                        {
+                                            m_logger.Log(String.Format("Warning: feature '{0}' required by feature '{1}' not found in package '{2}'!", requiredFeatureName, featureInfo.FeatureId, featureInfo.PackageId));
+                                        }
                                     }
                                 }
                             }
                         }
                     }
-                }
+                } while (requirementsChanged);
 
                 // Set requested states of packages
                 foreach (PackageInfo package in Packages.Values)

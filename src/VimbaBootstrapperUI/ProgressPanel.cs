@@ -69,6 +69,8 @@ namespace VimbaBootstrapperUI
     /// <param name="overallPercentage">The percentage determined by Burn.</param>
     public void ShowProgress(int overallPercentage)
     {
+      ProgressBarStyle = ProgressBarStyle.Continuous;
+
       // byte computation, don't want to exceed 100%
       int percent = Math.Min(overallPercentage, m_pbContinuous.Maximum);
 

@@ -29,8 +29,16 @@ namespace VimbaBootstrapperUI
                 }
                 else
                 {
-                    // Feature states must be set before Plan so the plan includes them.
-                    SetFeaturesRequestedState(this.Action);
+                    // Feature states must be set before Plan so the plan includes them. An
+                    // install takes the application development level, the full SDK.
+                    if (this.Action == LaunchAction.Install)
+                    {
+                        SetFeaturesRequestedState(InstallLevel.Developer);
+                    }
+                    else
+                    {
+                        SetFeaturesRequestedState(this.Action);
+                    }
                     Engine.Plan(this.Action);
                 }
             }
