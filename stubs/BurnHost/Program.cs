@@ -63,7 +63,7 @@ namespace BurnHost
             }
 
             Engine engine = new Engine(new Bundle(args[0]), logFile);
-            int exitCode = Run(engine, action, display, applicationArgs);
+            int exitCode = Run(engine, CreateApplicationDomain(), action, display, applicationArgs);
             Console.WriteLine("Exit code: {0}", exitCode);
             Console.WriteLine("Log file: {0}", engine.LogFile);
             // Ends the threads that the application may have left running.
@@ -71,15 +71,22 @@ namespace BurnHost
             return exitCode;
         }
 
-        public static int Run(Engine engine, LaunchAction action, Display display, List<string> applicationArgs)
+        /// <summary>
+        /// The application's own AppDomain, whose configuration file is its BootstrapperCore.config.
+        /// </summary>
+        public static AppDomain CreateApplicationDomain()
         {
-            string applicationFolder = AppDomain.CurrentDomain.BaseDirectory;
+            string applicationFolder = Path.GetDirectoryName(typeof(Program).Assembly.Location);
             AppDomainSetup setup = new AppDomainSetup();
             setup.ApplicationBase = applicationFolder;
             setup.ConfigurationFile = Path.Combine(applicationFolder, "BootstrapperCore.config");
             AppDomain domain = AppDomain.CreateDomain("BootstrapperApplication", null, setup);
             domain.DoCallBack(KeepRemoteObjectsAlive);
+            return domain;
+        }
 
+        public static int Run(Engine engine, AppDomain domain, LaunchAction action, Display display, List<string> applicationArgs)
+        {
             BootstrapperApplicationFactory factory = (BootstrapperApplicationFactory)domain.CreateInstanceAndUnwrap(
                 typeof(BootstrapperApplicationFactory).Assembly.FullName, typeof(BootstrapperApplicationFactory).FullName);
             Command command = CreateCommand(action, display, String.Join(" ", applicationArgs.ConvertAll(Quote)));

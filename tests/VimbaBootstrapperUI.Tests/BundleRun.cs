@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using BurnHost;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Xunit;
+
+namespace VimbaBootstrapperUI.Tests
+{
+    /// <summary>
+    /// One run of the bootstrapper application through the engine stand-in, over a copy of the
+    /// sample bundle in a folder of its own; User works the application's windows.
+    /// </summary>
+    public sealed class BundleRun : IDisposable
+    {
+        private Thread m_thread;
+        private int m_exitCode;
+
+        public BundleRun()
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "BundleRun-" + Guid.NewGuid());
+            Directory.CreateDirectory(Folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(Path.GetDirectoryName(typeof(BundleRun).Assembly.Location), "Sample")))
+            {
+                File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
+            }
+            BundleFile = Path.Combine(Folder, "Setup.xml");
+            LogFile = Path.Combine(Folder, "Setup.log");
+        }
+
+        public string Folder { get; private set; }
+        public string BundleFile { get; private set; }
+        public string LogFile { get; private set; }
+        public UserDriver User { get; private set; }
+
+        public string State
+        {
+            get { return File.Exists(BundleFile + ".state") ? File.ReadAllText(BundleFile + ".state") : ""; }
+        }
+
+        public string Log
+        {
+            get { return File.ReadAllText(LogFile); }
+        }
+
+        public void Start(LaunchAction action, Display display, params string[] args)
+        {
+            BurnHost.Engine engine = new BurnHost.Engine(new Bundle(BundleFile), LogFile);
+            AppDomain domain = Program.CreateApplicationDomain();
+            User = (UserDriver)domain.CreateInstanceAndUnwrap(typeof(UserDriver).Assembly.FullName, typeof(UserDriver).FullName);
+            m_thread = new Thread(delegate () { m_exitCode = Program.Run(engine, domain, action, display, new List<string>(args)); });
+            m_thread.Start();
+        }
+
+        public int Run(LaunchAction action, Display display, params string[] args)
+        {
+            Start(action, display, args);
+            return WaitForExit();
+        }
+
+        public int WaitForExit()
+        {
+            Assert.True(m_thread.Join(60000), "The application did not quit.");
+            return m_exitCode;
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(Folder, true);
+        }
+    }
+}
