@@ -9,7 +9,7 @@ namespace VimbaBootstrapperUI.Tests
     /// <summary>
     /// Works the bootstrapper application's windows as a user would. It lives in the
     /// application's AppDomain, where the forms are; forms are named by their type name, controls
-    /// by their Name or their Text.
+    /// by their Name, their Text or their type name.
     /// </summary>
     public class UserDriver : MarshalByRefObject
     {
@@ -31,14 +31,16 @@ namespace VimbaBootstrapperUI.Tests
                 }
                 Thread.Sleep(100);
             }
-            throw new TimeoutException("No window " + typeName + " appeared.");
+            string all = "";
+            foreach (Form f in Application.OpenForms) all += f.GetType().Name + "(" + f.Visible + ") ";
+            throw new TimeoutException("No window " + typeName + " appeared: " + all);
         }
 
         private static Control FindControl(Control parent, string name)
         {
             foreach (Control child in parent.Controls)
             {
-                if (child.Name == name || child.Text == name)
+                if (child.Name == name || child.Text == name || child.GetType().Name == name)
                 {
                     return child;
                 }
@@ -155,6 +157,28 @@ namespace VimbaBootstrapperUI.Tests
             {
                 TriStateTreeView tree = (TriStateTreeView)control;
                 return tree.GetCheckedState(tree.Nodes.Find(nodeName, true)[0]).ToString();
+            });
+        }
+
+        public bool IsVisible(string formName, string controlName)
+        {
+            return (bool)OnUIThread(formName, controlName, delegate (Form form, Control control) { return control.Visible; });
+        }
+
+        /// <summary>Throws the exception while the window paints, where nothing catches it.</summary>
+        public void Throw(string formName, string message)
+        {
+            OnUIThread(formName, null, delegate (Form form, Control control)
+            {
+                PaintEventHandler paint = null;
+                paint = delegate
+                {
+                    form.Paint -= paint;
+                    throw new InvalidOperationException(message);
+                };
+                form.Paint += paint;
+                form.Invalidate();
+                return null;
             });
         }
 
