@@ -32,6 +32,7 @@ namespace BurnHost
 
         private Bundle m_bundle;
         private string m_logFile;
+        private object m_logLock = new object();
         private Dictionary<string, string> m_variables = new Dictionary<string, string>();
         private Dictionary<string, List<string>> m_installed = new Dictionary<string, List<string>>();
         private List<PlannedPackage> m_plan = new List<PlannedPackage>();
@@ -171,7 +172,7 @@ namespace BurnHost
 
         public void Log(LogLevel level, string wzMessage)
         {
-            lock (m_work)
+            lock (m_logLock)
             {
                 File.AppendAllText(m_logFile, String.Format("[{0:HH:mm:ss.fff}] {1}\n", DateTime.Now, wzMessage));
             }

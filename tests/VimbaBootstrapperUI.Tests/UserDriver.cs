@@ -31,9 +31,7 @@ namespace VimbaBootstrapperUI.Tests
                 }
                 Thread.Sleep(100);
             }
-            string all = "";
-            foreach (Form f in Application.OpenForms) all += f.GetType().Name + "(" + f.Visible + ") ";
-            throw new TimeoutException("No window " + typeName + " appeared: " + all);
+            throw new TimeoutException("No window " + typeName + " appeared.");
         }
 
         private static Control FindControl(Control parent, string name)
@@ -65,22 +63,7 @@ namespace VimbaBootstrapperUI.Tests
                 }
                 Thread.Sleep(100);
             }
-            string all = "";
-            foreach (Form f in Application.OpenForms) all += f.GetType().Name + "(" + f.Visible + ")" + Dump(f) + "; ";
-            throw new TimeoutException("No control " + controlName + " in " + formName + ": " + all);
-        }
-
-        static string Dump(Control c) { string s = "[" + c.Name + "/" + c.GetType().Name; foreach (Control x in c.Controls) s += Dump(x); return s + "]"; }
-        public bool IsOpen(string formName)
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form.GetType().Name == formName && form.Visible)
-                {
-                    return true;
-                }
-            }
-            return false;
+            throw new TimeoutException("No control " + controlName + " in " + formName + ".");
         }
 
         /// <summary>Clicks without waiting for what the click opens.</summary>
