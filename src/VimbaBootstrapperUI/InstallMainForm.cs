@@ -13,9 +13,7 @@ namespace VimbaBootstrapperUI
     {
         private Logger m_logger;
         private InstallPanel m_installPanel;
-        private MaintenancePanel m_maintenancePanel;
         private ProgressPanel m_progressPanel;
-        private FailedPanel m_failedPanel;
         private InstallLevel m_installLevel = InstallLevel.Unknown;
         private LaunchAction m_plannedAction = LaunchAction.Unknown;
 
@@ -44,9 +42,9 @@ namespace VimbaBootstrapperUI
 
             if (IsMaintenance())
             {
-                m_maintenancePanel = new MaintenancePanel();
-                m_maintenancePanel.MaintenanceActionSelected += OnMaintenanceActionSelected;
-                ShowPanel(m_maintenancePanel);
+                MaintenancePanel maintenancePanel = new MaintenancePanel();
+                maintenancePanel.MaintenanceActionSelected += OnMaintenanceActionSelected;
+                ShowPanel(maintenancePanel);
             }
             else
             {
@@ -106,9 +104,9 @@ namespace VimbaBootstrapperUI
                 message += String.Format("\r\nThe log file is stored under {0}.", Engine.StringVariables["WixBundleLog"]);
             }
             m_logger.Log(message);
-            m_failedPanel = new FailedPanel();
-            m_failedPanel.Message = message;
-            ShowPanel(m_failedPanel);
+            FailedPanel failedPanel = new FailedPanel();
+            failedPanel.Message = message;
+            ShowPanel(failedPanel);
         }
 
         private void Plan(LaunchAction action)
