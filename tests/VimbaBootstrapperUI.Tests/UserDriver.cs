@@ -24,7 +24,7 @@ namespace VimbaBootstrapperUI.Tests
             {
                 foreach (Form form in Application.OpenForms)
                 {
-                    if (form.GetType().Name == typeName && form.Visible)
+                    if (form.GetType().Name == typeName && form.Visible && form.IsHandleCreated)
                     {
                         return form;
                     }
@@ -122,12 +122,27 @@ namespace VimbaBootstrapperUI.Tests
             });
         }
 
+        /// <summary>The node, once the form has filled the tree.</summary>
+        private static TreeNode WaitForNode(string formName, string treeName, string nodeName)
+        {
+            for (int i = 0; i < 300; i++)
+            {
+                TreeNode[] nodes = (TreeNode[])OnUIThread(formName, treeName, delegate (Form form, Control control) { return ((TreeView)control).Nodes.Find(nodeName, true); });
+                if (nodes.Length > 0)
+                {
+                    return nodes[0];
+                }
+                Thread.Sleep(100);
+            }
+            throw new TimeoutException("No node " + nodeName + " in " + formName + ".");
+        }
+
         /// <summary>Clicks the state image of the tree node, as a user checks or unchecks it.</summary>
         public void ClickNode(string formName, string treeName, string nodeName)
         {
+            TreeNode node = WaitForNode(formName, treeName, nodeName);
             OnUIThread(formName, treeName, delegate (Form form, Control control)
             {
-                TreeNode node = ((TreeView)control).Nodes.Find(nodeName, true)[0];
                 MethodInfo onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic);
                 MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, node.Bounds.Left - 8, node.Bounds.Top + node.Bounds.Height / 2, 0);
                 return onMouseDown.Invoke(control, new object[] { click });
@@ -136,10 +151,10 @@ namespace VimbaBootstrapperUI.Tests
 
         public string NodeState(string formName, string treeName, string nodeName)
         {
+            TreeNode node = WaitForNode(formName, treeName, nodeName);
             return (string)OnUIThread(formName, treeName, delegate (Form form, Control control)
             {
-                TriStateTreeView tree = (TriStateTreeView)control;
-                return tree.GetCheckedState(tree.Nodes.Find(nodeName, true)[0]).ToString();
+                return ((TriStateTreeView)control).GetCheckedState(node).ToString();
             });
         }
 
