@@ -362,11 +362,12 @@ namespace BurnHost
                 string id = planned.Package.Id;
                 string source = Path.Combine(Path.GetDirectoryName(m_bundle.FilePath), planned.Package.SourceFile);
                 string payloadId = Path.GetFileName(source);
-                long size = File.Exists(source) ? new FileInfo(source).Length : 0;
+                bool exists = File.Exists(source);
+                long size = exists ? new FileInfo(source).Length : 0;
 
                 Application.OnCachePackageBegin(id, 1, size);
                 Application.OnCacheAcquireBegin(id, payloadId, CacheOperation.Copy, source);
-                if (File.Exists(source))
+                if (exists)
                 {
                     Application.OnCacheAcquireProgress(id, payloadId, size, size, 100);
                 }
