@@ -188,6 +188,7 @@ namespace VimbaBootstrapperUI
                 // several related bundles are detected, only the last one is kept.
                 Guid productCode = new Guid(args.ProductCode);
                 m_relatedBundle = new RelatedBundleInfo(productCode, args.Version);
+                m_relatedBundle.RequestedState = (args.Operation == RelatedOperation.MajorUpgrade) ? RequestState.Absent : RequestState.None;
             }
         }
 

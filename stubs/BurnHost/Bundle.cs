@@ -1,6 +1,7 @@
 // Part of the stand-in for the WiX Burn engine (see Engine.cs): the bundle, a small XML of the
 // stand-in's own in place of Burn's bundle exe, and what is installed, kept beside it in
-// "<bundle file>.state".
+// "<bundle file>.state", a record a bundle: the running bundle's and those of related bundles.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
@@ -15,6 +16,21 @@ namespace BurnHost
         public List<string> Features = new List<string>();
     }
 
+    /// <summary>What one bundle recorded in the state file</summary>
+    public class BundleState
+    {
+        public BundleState(string id, Version version)
+        {
+            Id = id;
+            Version = version;
+        }
+
+        public string Id { get; private set; }
+        public Version Version { get; private set; }
+        /// <summary>The installed packages with their installed features</summary>
+        public Dictionary<string, List<string>> Packages = new Dictionary<string, List<string>>();
+    }
+
     public class Bundle
     {
         public Bundle(string bundleFile)
@@ -24,6 +40,8 @@ namespace BurnHost
             document.Load(FilePath);
             XmlElement root = document.DocumentElement;
             Name = root.GetAttribute("Name");
+            Id = root.GetAttribute("Id");
+            Version = new Version(root.GetAttribute("Version"));
 
             foreach (XmlElement variable in root.SelectNodes("Variable"))
             {
@@ -44,6 +62,8 @@ namespace BurnHost
 
         public string FilePath { get; private set; }
         public string Name { get; private set; }
+        public string Id { get; private set; }
+        public Version Version { get; private set; }
         public Dictionary<string, string> Variables = new Dictionary<string, string>();
         public List<Package> Packages = new List<Package>();
 
@@ -53,45 +73,58 @@ namespace BurnHost
         }
 
         /// <summary>
-        /// The installed packages with their installed features; none when there is no state file.
-        /// Throws IOException or XmlException when the state file cannot be read.
+        /// The record of each installed bundle; none when there is no state file. Throws
+        /// IOException or XmlException when the state file cannot be read.
         /// </summary>
-        public Dictionary<string, List<string>> ReadState()
+        public List<BundleState> ReadState()
         {
-            Dictionary<string, List<string>> installed = new Dictionary<string, List<string>>();
+            List<BundleState> bundles = new List<BundleState>();
             if (File.Exists(StateFile))
             {
                 XmlDocument document = new XmlDocument();
                 document.Load(StateFile);
-                foreach (XmlElement package in document.SelectNodes("/State/Package"))
+                foreach (XmlElement bundle in document.SelectNodes("/State/Bundle"))
                 {
-                    List<string> features = new List<string>();
-                    foreach (XmlElement feature in package.SelectNodes("Feature"))
+                    BundleState state = new BundleState(bundle.GetAttribute("Id"), new Version(bundle.GetAttribute("Version")));
+                    foreach (XmlElement package in bundle.SelectNodes("Package"))
                     {
-                        features.Add(feature.GetAttribute("Id"));
+                        List<string> features = new List<string>();
+                        foreach (XmlElement feature in package.SelectNodes("Feature"))
+                        {
+                            features.Add(feature.GetAttribute("Id"));
+                        }
+                        state.Packages[package.GetAttribute("Id")] = features;
                     }
-                    installed[package.GetAttribute("Id")] = features;
+                    bundles.Add(state);
                 }
             }
-            return installed;
+            return bundles;
         }
 
-        public void WriteState(Dictionary<string, List<string>> installed)
+        /// <summary>A bundle with no installed package leaves no record.</summary>
+        public void WriteState(List<BundleState> bundles)
         {
             XmlDocument document = new XmlDocument();
             XmlElement root = document.CreateElement("State");
             document.AppendChild(root);
-            foreach (KeyValuePair<string, List<string>> package in installed)
+            foreach (BundleState bundle in bundles.FindAll(delegate (BundleState b) { return b.Packages.Count > 0; }))
             {
-                XmlElement packageElement = document.CreateElement("Package");
-                packageElement.SetAttribute("Id", package.Key);
-                foreach (string feature in package.Value)
+                XmlElement bundleElement = document.CreateElement("Bundle");
+                bundleElement.SetAttribute("Id", bundle.Id);
+                bundleElement.SetAttribute("Version", bundle.Version.ToString());
+                foreach (KeyValuePair<string, List<string>> package in bundle.Packages)
                 {
-                    XmlElement featureElement = document.CreateElement("Feature");
-                    featureElement.SetAttribute("Id", feature);
-                    packageElement.AppendChild(featureElement);
+                    XmlElement packageElement = document.CreateElement("Package");
+                    packageElement.SetAttribute("Id", package.Key);
+                    foreach (string feature in package.Value)
+                    {
+                        XmlElement featureElement = document.CreateElement("Feature");
+                        featureElement.SetAttribute("Id", feature);
+                        packageElement.AppendChild(featureElement);
+                    }
+                    bundleElement.AppendChild(packageElement);
                 }
-                root.AppendChild(packageElement);
+                root.AppendChild(bundleElement);
             }
             document.Save(StateFile);
         }

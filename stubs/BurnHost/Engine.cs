@@ -1,7 +1,8 @@
 // Stand-in for the WiX Burn engine (burn.exe), which is a native Windows program. It does Burn's
 // part for a managed bootstrapper application and no more: variables, the log, and detect, plan
 // and apply over the bundle of Bundle.cs, calling the application back as Burn does. Nothing is
-// installed for real: "installing" records the packages and features in the bundle's state file.
+// installed for real: "installing" records the packages and features in the bundle's state file,
+// where another bundle's record stands for a related bundle that an install upgrades.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -21,6 +22,7 @@ namespace BurnHost
         private const int E_INVALIDDATA = unchecked((int)0x8007000D);
         private const int E_MOREDATA = unchecked((int)0x800700EA);
         private const int E_NOTFOUND = unchecked((int)0x80070490);
+        private const int E_INSTALLFAILURE = unchecked((int)0x80070643);
 
         private class PlannedPackage
         {
@@ -36,6 +38,9 @@ namespace BurnHost
         private Dictionary<string, string> m_variables = new Dictionary<string, string>();
         private Dictionary<string, List<string>> m_installed = new Dictionary<string, List<string>>();
         private List<PlannedPackage> m_plan = new List<PlannedPackage>();
+        /// <summary>The other bundles of the state file, which Burn finds as related bundles</summary>
+        private List<BundleState> m_related = new List<BundleState>();
+        private Dictionary<string, RequestState> m_relatedPlan = new Dictionary<string, RequestState>();
         private BlockingCollection<Action> m_work = new BlockingCollection<Action>();
         private ManualResetEvent m_quit = new ManualResetEvent(false);
         private int m_exitCode;
@@ -223,20 +228,28 @@ namespace BurnHost
         private void DoDetect()
         {
             int status = 0;
+            List<BundleState> bundles;
             try
             {
-                m_installed = m_bundle.ReadState();
+                bundles = m_bundle.ReadState();
             }
             catch (Exception ex) when (ex is IOException || ex is XmlException)
             {
                 Log(LogLevel.Error, String.Format("BurnHost: cannot read the state file '{0}': {1}", m_bundle.StateFile, ex.Message));
-                m_installed = new Dictionary<string, List<string>>();
+                bundles = new List<BundleState>();
                 status = E_INVALIDDATA;
             }
+            BundleState own = bundles.Find(delegate (BundleState bundle) { return bundle.Id == m_bundle.Id; });
+            m_installed = (own != null) ? own.Packages : new Dictionary<string, List<string>>();
+            m_related = bundles.FindAll(delegate (BundleState bundle) { return bundle != own; });
 
             Application.OnDetectBegin(m_installed.Count > 0, m_bundle.Packages.Count);
             if (status == 0)
             {
+                foreach (BundleState related in m_related)
+                {
+                    Application.OnDetectRelatedBundle(related.Id, RelationType.Upgrade, "", true, PackedVersion(related.Version), Operation(related));
+                }
                 foreach (Package package in m_bundle.Packages)
                 {
                     List<string> installedFeatures;
@@ -255,7 +268,20 @@ namespace BurnHost
         private void DoPlan(LaunchAction action)
         {
             m_plan.Clear();
+            m_relatedPlan.Clear();
             Application.OnPlanBegin(m_bundle.Packages.Count);
+            // Only an install plans the related bundles, which it upgrades.
+            foreach (BundleState related in (action == LaunchAction.Install) ? m_related : new List<BundleState>())
+            {
+                RequestState requested = (Operation(related) == RelatedOperation.MajorUpgrade) ? RequestState.Absent : RequestState.None;
+                if (Application.OnPlanRelatedBundle(related.Id, ref requested) == Result.Error)
+                {
+                    Log(LogLevel.Error, String.Format("BurnHost: the application failed the plan of related bundle {0}", related.Id));
+                    Application.OnPlanComplete(E_INSTALLFAILURE);
+                    return;
+                }
+                m_relatedPlan[related.Id] = requested;
+            }
             foreach (Package package in m_bundle.Packages)
             {
                 List<string> installedFeatures;
@@ -283,6 +309,19 @@ namespace BurnHost
                 Application.OnPlanPackageComplete(package.Id, 0, present ? PackageState.Present : PackageState.Absent, planned.Requested, planned.Execute, ActionState.None);
             }
             Application.OnPlanComplete(0);
+        }
+
+        /// <summary>Burn's version number: 16 bits for each of major, minor, build and revision.</summary>
+        private static long PackedVersion(Version version)
+        {
+            return ((long)version.Major << 48) | ((long)version.Minor << 32) | ((long)Math.Max(version.Build, 0) << 16) | (long)Math.Max(version.Revision, 0);
+        }
+
+        /// <summary>An older related bundle is upgraded, a newer one is a downgrade.</summary>
+        private RelatedOperation Operation(BundleState related)
+        {
+            int order = PackedVersion(related.Version).CompareTo(PackedVersion(m_bundle.Version));
+            return (order < 0) ? RelatedOperation.MajorUpgrade : (order > 0) ? RelatedOperation.Downgrade : RelatedOperation.None;
         }
 
         private static RequestState DefaultRequestState(LaunchAction action, bool present)
@@ -335,7 +374,19 @@ namespace BurnHost
             if (status == 0)
             {
                 Execute();
-                m_bundle.WriteState(m_installed);
+                foreach (BundleState related in m_related.ToArray())
+                {
+                    RequestState requested;
+                    bool remove = m_relatedPlan.TryGetValue(related.Id, out requested) && requested == RequestState.Absent;
+                    Log(LogLevel.Standard, String.Format("BurnHost: {0} related bundle {1} ({2})", remove ? "removing" : "keeping", related.Id, related.Version));
+                    if (remove)
+                    {
+                        m_related.Remove(related);
+                    }
+                }
+                BundleState own = new BundleState(m_bundle.Id, m_bundle.Version);
+                own.Packages = m_installed;
+                m_bundle.WriteState(new List<BundleState>(m_related) { own });
                 if (m_installed.Count == 0)
                 {
                     Application.OnUnregisterBegin();

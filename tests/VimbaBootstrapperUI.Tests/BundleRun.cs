@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Xml;
 using BurnHost;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Xunit;
@@ -14,6 +15,10 @@ namespace VimbaBootstrapperUI.Tests
     /// </summary>
     public sealed class BundleRun : IDisposable
     {
+        public const string SampleBundleId = "{6C1B2A52-3F0E-4C55-9A8E-2B7D0F1A6E31}";
+        /// <summary>Another build of the setup</summary>
+        public const string OtherBundleId = "{0D6E8B1C-7A43-4F2B-8E5D-3C9A1B2F4E60}";
+
         private Thread m_thread;
         private int m_exitCode;
 
@@ -42,6 +47,16 @@ namespace VimbaBootstrapperUI.Tests
         public string Log
         {
             get { return File.ReadAllText(LogFile); }
+        }
+
+        /// <summary>Gives the bundle another id and version, as another build of the setup.</summary>
+        public void SetBundle(string id, string version)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(BundleFile);
+            document.DocumentElement.SetAttribute("Id", id);
+            document.DocumentElement.SetAttribute("Version", version);
+            document.Save(BundleFile);
         }
 
         public void Start(LaunchAction action, Display display, params string[] args)

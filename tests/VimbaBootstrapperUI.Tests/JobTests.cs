@@ -69,6 +69,20 @@ namespace VimbaBootstrapperUI.Tests
         }
 
         [Fact]
+        public void QuietUpgradeRemovesTheOlderBundle()
+        {
+            using (BundleRun run = new BundleRun())
+            {
+                Assert.Equal(0, run.Run(LaunchAction.Install, Display.None));
+                run.SetBundle(BundleRun.OtherBundleId, "1.1.0");
+                Assert.Equal(0, run.Run(LaunchAction.Install, Display.None));
+                Assert.DoesNotContain(BundleRun.SampleBundleId, run.State);
+                Assert.Contains(BundleRun.OtherBundleId, run.State);
+                Assert.Contains("<Feature Id=\"Examples\" />", run.State);
+            }
+        }
+
+        [Fact]
         public void ListFeaturesShowsTheDetectedFeatures()
         {
             using (BundleRun run = new BundleRun())

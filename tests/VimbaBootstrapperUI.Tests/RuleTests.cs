@@ -12,6 +12,27 @@ namespace VimbaBootstrapperUI.Tests
         private const string Tree = "m_trvFeatures";
 
         [Fact]
+        public void OlderBundleOverANewerOneInstallsBesideIt()
+        {
+            using (BundleRun run = new BundleRun())
+            {
+                run.SetBundle(BundleRun.OtherBundleId, "2.0.0");
+                Assert.Equal(0, run.Run(LaunchAction.Install, Display.None));
+                run.SetBundle(BundleRun.SampleBundleId, "1.0.0");
+
+                // What is installed belongs to the newer bundle, so the window offers an install.
+                run.Start(LaunchAction.Install, Display.Full);
+                run.User.Click("InstallMainForm", "m_rdbDeveloperLevel");
+                run.User.Click("InstallMainForm", "m_btnStart");
+                run.User.Close("MessageBoxForm");
+                Assert.Equal(0, run.WaitForExit());
+                Assert.Contains("keeping related bundle " + BundleRun.OtherBundleId, run.Log);
+                Assert.Contains(BundleRun.OtherBundleId, run.State);
+                Assert.Contains(BundleRun.SampleBundleId, run.State);
+            }
+        }
+
+        [Fact]
         public void DemoLevelRequestsTheWholeRequirementChain()
         {
             using (BundleRun run = new BundleRun())

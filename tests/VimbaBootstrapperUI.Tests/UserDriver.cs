@@ -66,9 +66,28 @@ namespace VimbaBootstrapperUI.Tests
             throw new TimeoutException("No control " + controlName + " in " + formName + ".");
         }
 
-        /// <summary>Clicks without waiting for what the click opens.</summary>
+        private static bool IsUnderModalDialog(string typeName)
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form.GetType().Name != typeName && form.Modal && form.Visible)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Clicks without waiting for what the click opens, but once a modal dialog over the window
+        /// has closed, since a click under one is lost.
+        /// </summary>
         public void Click(string formName, string controlName)
         {
+            for (int i = 0; i < 300 && IsUnderModalDialog(formName); i++)
+            {
+                Thread.Sleep(100);
+            }
             OnUIThread(formName, controlName, delegate (Form form, Control control)
             {
                 MethodInfo performClick = control.GetType().GetMethod("PerformClick");
