@@ -271,16 +271,19 @@ namespace BurnHost
             m_relatedPlan.Clear();
             Application.OnPlanBegin(m_bundle.Packages.Count);
             // Only an install plans the related bundles, which it upgrades.
-            foreach (BundleState related in (action == LaunchAction.Install) ? m_related : new List<BundleState>())
+            if (action == LaunchAction.Install)
             {
-                RequestState requested = (Operation(related) == RelatedOperation.MajorUpgrade) ? RequestState.Absent : RequestState.None;
-                if (Application.OnPlanRelatedBundle(related.Id, ref requested) == Result.Error)
+                foreach (BundleState related in m_related)
                 {
-                    Log(LogLevel.Error, String.Format("BurnHost: the application failed the plan of related bundle {0}", related.Id));
-                    Application.OnPlanComplete(E_INSTALLFAILURE);
-                    return;
+                    RequestState requested = (Operation(related) == RelatedOperation.MajorUpgrade) ? RequestState.Absent : RequestState.None;
+                    if (Application.OnPlanRelatedBundle(related.Id, ref requested) == Result.Error)
+                    {
+                        Log(LogLevel.Error, String.Format("BurnHost: the application failed the plan of related bundle {0}", related.Id));
+                        Application.OnPlanComplete(E_INSTALLFAILURE);
+                        return;
+                    }
+                    m_relatedPlan[related.Id] = requested;
                 }
-                m_relatedPlan[related.Id] = requested;
             }
             foreach (Package package in m_bundle.Packages)
             {
