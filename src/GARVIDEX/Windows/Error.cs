@@ -15,7 +15,7 @@ namespace GARVIDEX.Windows
         internal const int NO_ERROR  = 0;
         internal const int ERROR_INVALID_DATA = 13;
         internal const int ERROR_INSUFFICIENT_BUFFER = 122;
-        internal const int ERROR_NO_MORE_FILES  = 259;
+        internal const int ERROR_NO_MORE_FILES  = 18;
         internal const int ERROR_NOT_FOUND = 1168;
     }
 }

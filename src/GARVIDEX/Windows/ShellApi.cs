@@ -76,7 +76,7 @@ namespace GARVIDEX.Windows
         /// Returns false on failure. fCreate is passed as false, so a missing folder is not
         /// created.
         /// </summary>
-        [DllImport("shell32.dll")]
+        [DllImport("shell32.dll", CharSet = CharSet.Unicode)]
         private static extern bool SHGetSpecialFolderPath(IntPtr hwndOwner,
             [Out] StringBuilder lpszPath, int nFolder, bool fCreate);
 
