@@ -147,7 +147,7 @@ namespace VimbaBootstrapperUI
 					}
 					catch (UnauthorizedAccessException ex)
 					{
-						m_logger.Log(string.Format("UnauthorizedAccessException:" + ex.Message , dialog.SelectedPath));
+						m_logger.Log(string.Format("UnauthorizedAccessException:{0}", ex.Message));
 						MessageBox.Show(
 							null,
 							"Sorry the files could not be extracted to the destination folder.\n\nProbably you have no write permissions for this folder.\nPlease repeat and select another one.",
@@ -163,7 +163,16 @@ namespace VimbaBootstrapperUI
 					if (!string.IsNullOrEmpty(tempFolderPath))
 					{
 						m_logger.Log(string.Format("Deleting temporary folder '{0}'...", tempFolderPath));
-						Directory.Delete(tempFolderPath, true);
+						try
+						{
+							Directory.Delete(tempFolderPath, true);
+						}
+						catch (IOException ex)
+						{
+							// A folder that was never created, or a file still in use, must neither
+							// hide the error that led here nor keep the progress form open.
+							m_logger.Log(string.Format("Could not delete temporary folder: {0}", ex.Message));
+						}
 					}
 					// The progress thread gets one second to end its message loop; the method
 					// returns even if it has not finished.

@@ -201,15 +201,15 @@ namespace VimbaBootstrapperUI
                     {
                         foreach (string featureName in fmFeature.RequiredFeatures)
                         {
-                            // Each required feature must appear exactly once across the whole
-                            // tree. A hidden one, or one under two packages, throws.
-                            TreeNode[] nodes = m_trvFeatures.Nodes.Find(featureName, true);
-                            if (nodes.Length != 1)
+                            // A requirement is looked up only inside the same package, as the
+                            // model does. A hidden one has no node and is left to the model.
+                            TreeNode[] nodes = parentNode.Nodes.Find(featureName, false);
+                            if (nodes.Length > 1)
                             {
-                                throw new Exception("No or more than one feature found with name '" +
+                                throw new Exception("More than one feature found with name '" +
                                     featureName + "'!");
                             }
-                            if (!nodes[0].Checked)
+                            if (nodes.Length == 1 && !nodes[0].Checked)
                             {
                                 nodes[0].Checked = true;
                             }
@@ -219,13 +219,13 @@ namespace VimbaBootstrapperUI
                     {
                         foreach (FeatureMapping.Feature dependentFeature in m_dependentFeatures[fmFeature.Name])
                         {
-                            TreeNode[] nodes = m_trvFeatures.Nodes.Find(dependentFeature.Name, true);
-                            if (nodes.Length != 1)
+                            TreeNode[] nodes = parentNode.Nodes.Find(dependentFeature.Name, false);
+                            if (nodes.Length > 1)
                             {
-                                throw new Exception("No or more than one feature found with name '" +
+                                throw new Exception("More than one feature found with name '" +
                                     dependentFeature.Name + "'!");
                             }
-                            if (nodes[0].Checked)
+                            if (nodes.Length == 1 && nodes[0].Checked)
                             {
                                 nodes[0].Checked = false;
                             }

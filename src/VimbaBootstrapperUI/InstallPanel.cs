@@ -198,27 +198,31 @@ namespace VimbaBootstrapperUI
 
         private void OnInstallFolder_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = InstallFolder;
-            if(fbd.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                String folder = AddProductFolderName(fbd.SelectedPath);
-                InstallFolder = folder;
-                // The dialog does not raise Validating on the text box, so the new path is checked
-                // here.
-                CheckInstallFolder(m_tbInstallFolder);
+                fbd.SelectedPath = InstallFolder;
+                if(fbd.ShowDialog() == DialogResult.OK)
+                {
+                    String folder = AddProductFolderName(fbd.SelectedPath);
+                    InstallFolder = folder;
+                    // The dialog does not raise Validating on the text box, so the new path is
+                    // checked here.
+                    CheckInstallFolder(m_tbInstallFolder);
+                }
             }
         }
 
         private void OnExamplesInstallFolder_Click(object sender, EventArgs e)
         {
-            FolderBrowserDialog fbd = new FolderBrowserDialog();
-            fbd.SelectedPath = ExamplesInstallFolder;
-            if (fbd.ShowDialog() == DialogResult.OK)
+            using (FolderBrowserDialog fbd = new FolderBrowserDialog())
             {
-                String folder = AddProductFolderName(fbd.SelectedPath);
-                ExamplesInstallFolder = folder;
-                CheckInstallFolder(m_tbExamplesInstallFolder);
+                fbd.SelectedPath = ExamplesInstallFolder;
+                if (fbd.ShowDialog() == DialogResult.OK)
+                {
+                    String folder = AddProductFolderName(fbd.SelectedPath);
+                    ExamplesInstallFolder = folder;
+                    CheckInstallFolder(m_tbExamplesInstallFolder);
+                }
             }
         }
 
@@ -360,7 +364,7 @@ namespace VimbaBootstrapperUI
         private string AddProductFolderName(string folderName)
         {
             string destFolder = folderName;
-            if (!destFolder.EndsWith(ProductFolderName))
+            if (Path.GetFileName(destFolder) != ProductFolderName)
             {
                 destFolder = Path.Combine(destFolder, ProductFolderName);
             }

@@ -59,6 +59,17 @@ namespace VimbaBootstrapperUI.Tests
             document.Save(BundleFile);
         }
 
+        /// <summary>Gives the package one more feature and makes it the last package of the bundle.</summary>
+        public void AddFeatureToLastPackage(string packageId, string featureId)
+        {
+            XmlDocument document = new XmlDocument();
+            document.Load(BundleFile);
+            XmlElement package = (XmlElement)document.DocumentElement.SelectSingleNode("Package[@Id='" + packageId + "']");
+            package.AppendChild(document.CreateElement("Feature")).Attributes.Append(document.CreateAttribute("Id")).Value = featureId;
+            document.DocumentElement.AppendChild(package);
+            document.Save(BundleFile);
+        }
+
         public void Start(LaunchAction action, Display display, params string[] args)
         {
             BurnHost.Engine engine = new BurnHost.Engine(new Bundle(BundleFile), LogFile);

@@ -56,6 +56,9 @@ namespace VimbaBootstrapperUI.Tests
         {
             using (BundleRun run = new BundleRun())
             {
+                // CApi, which Viewer needs through CppApi, stands under the transport layers too,
+                // after the SDK: each package's requirements stay inside that package.
+                run.AddFeatureToLastPackage("TL_64", "CApi");
                 run.Start(LaunchAction.Install, Display.Full);
                 run.User.Click("InstallMainForm", "m_rdbCustomLevel");
 

@@ -80,11 +80,12 @@ namespace VimbaBootstrapperUI.Tests
 
         /// <summary>
         /// Clicks without waiting for what the click opens, but once a modal dialog over the window
-        /// has closed, since a click under one is lost.
+        /// has closed and the control is enabled, since a click under one or on a disabled control
+        /// is lost.
         /// </summary>
         public void Click(string formName, string controlName)
         {
-            for (int i = 0; i < 300 && IsUnderModalDialog(formName); i++)
+            for (int i = 0; i < 300 && (IsUnderModalDialog(formName) || !IsEnabled(formName, controlName)); i++)
             {
                 Thread.Sleep(100);
             }
