@@ -82,8 +82,7 @@ namespace GARVIDEX.Windows
 
         public static string GetSpecialFolderPath(SpecialFolder folder)
         {
-            // 260 is MAX_PATH, the buffer size this API expects.
-            StringBuilder path = new StringBuilder(260);
+            StringBuilder path = new StringBuilder(Constants.MAX_PATH);
             if (!ShellApi.SHGetSpecialFolderPath(IntPtr.Zero, path, (int)folder, false))
             {
                 // Shows the enum name and its value in hex; for example, Program_Files shows
