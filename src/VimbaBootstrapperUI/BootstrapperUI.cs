@@ -75,7 +75,7 @@ namespace VimbaBootstrapperUI
 
 				// Only the low 16 bits of the exit code reach the engine, so a DetectStatus of
 				// 0x80070643 is passed as 0x0643 (1603).
-				Engine.Quit((int)(exitCode & 0xFFFF));
+				Engine.Quit(exitCode & 0xFFFF);
 			}
 		}
 

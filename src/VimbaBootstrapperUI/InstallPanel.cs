@@ -203,8 +203,7 @@ namespace VimbaBootstrapperUI
                 fbd.SelectedPath = InstallFolder;
                 if(fbd.ShowDialog() == DialogResult.OK)
                 {
-                    String folder = AddProductFolderName(fbd.SelectedPath);
-                    InstallFolder = folder;
+                    InstallFolder = AddProductFolderName(fbd.SelectedPath);
                     // The dialog does not raise Validating on the text box, so the new path is
                     // checked here.
                     CheckInstallFolder(m_tbInstallFolder);
@@ -219,8 +218,7 @@ namespace VimbaBootstrapperUI
                 fbd.SelectedPath = ExamplesInstallFolder;
                 if (fbd.ShowDialog() == DialogResult.OK)
                 {
-                    String folder = AddProductFolderName(fbd.SelectedPath);
-                    ExamplesInstallFolder = folder;
+                    ExamplesInstallFolder = AddProductFolderName(fbd.SelectedPath);
                     CheckInstallFolder(m_tbExamplesInstallFolder);
                 }
             }

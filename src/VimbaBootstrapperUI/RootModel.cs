@@ -66,8 +66,7 @@ namespace VimbaBootstrapperUI
       {
         // Only the presence of VersionNT64 is checked, not its value; Burn defines it only on
         // 64-bit Windows.
-        bool returnValue = Engine.StringVariables.Contains("VersionNT64");
-        return returnValue;
+        return Engine.StringVariables.Contains("VersionNT64");
       }
     }
 
