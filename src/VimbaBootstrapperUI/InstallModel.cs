@@ -42,7 +42,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectBegin(DetectBeginEventArgs args)
         {
-            using (MethodLogger ml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectBegin(args);
 
@@ -75,7 +75,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectComplete(DetectCompleteEventArgs args)
         {
-            using (MethodLogger ml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectComplete(args);
 
@@ -106,7 +106,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectMsiFeature(DetectMsiFeatureEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectMsiFeature(args);
                 // Feature events are recorded only for a package that was already added in
@@ -128,7 +128,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectPackageBegin(DetectPackageBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectPackageBegin(args);
                 // A repeated package id keeps its first entry, including any features already
@@ -146,7 +146,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectPackageComplete(DetectPackageCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectPackageComplete(args);
 
@@ -168,7 +168,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectPriorBundle(DetectPriorBundleEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectPriorBundle(args);
             }
@@ -176,7 +176,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectRelatedBundle(DetectRelatedBundleEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectRelatedBundle(args);
                 m_logger.Log(String.Format("Related bundle detected:"));
@@ -194,7 +194,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectRelatedMsiPackage(DetectRelatedMsiPackageEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectRelatedMsiPackage(args);
             }
@@ -202,7 +202,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnDetectTargetMsiPackage(DetectTargetMsiPackageEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectTargetMsiPackage(args);
             }
@@ -210,7 +210,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanBegin(PlanBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanBegin(args);
             }
@@ -218,7 +218,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanComplete(PlanCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanComplete(args);
                 m_logger.Log("Planned packages:");
@@ -228,7 +228,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanMsiFeature(PlanMsiFeatureEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanMsiFeature(args);
                 if (m_detectedPackages.ContainsKey(args.PackageId))
@@ -254,7 +254,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanPackageBegin(PlanPackageBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanPackageBegin(args);
                 if (m_detectedPackages.ContainsKey(args.PackageId))
@@ -272,7 +272,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanPackageComplete(PlanPackageCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanPackageComplete(args);
             }
@@ -280,7 +280,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanRelatedBundle(PlanRelatedBundleEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanRelatedBundle(args);
 
@@ -300,7 +300,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnPlanTargetMsiPackage(PlanTargetMsiPackageEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnPlanTargetMsiPackage(args);
             }
@@ -308,7 +308,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheAcquireBegin(CacheAcquireBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheAcquireBegin(args);
             }
@@ -316,7 +316,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheAcquireComplete(CacheAcquireCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheAcquireComplete(args);
             }
@@ -332,7 +332,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheBegin(CacheBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheBegin(args);
             }
@@ -340,7 +340,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheComplete(CacheCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheComplete(args);
             }
@@ -348,7 +348,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCachePackageBegin(CachePackageBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCachePackageBegin(args);
             }
@@ -356,7 +356,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCachePackageComplete(CachePackageCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCachePackageComplete(args);
             }
@@ -364,7 +364,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheVerifyBegin(CacheVerifyBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheVerifyBegin(args);
             }
@@ -372,7 +372,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnCacheVerifyComplete(CacheVerifyCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnCacheVerifyComplete(args);
             }
@@ -380,7 +380,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnExecuteBegin(ExecuteBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnExecuteBegin(args);
             }
@@ -388,7 +388,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnExecuteComplete(ExecuteCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnExecuteComplete(args);
             }
@@ -396,7 +396,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnExecuteFilesInUse(ExecuteFilesInUseEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnExecuteFilesInUse(args);
             }
@@ -404,7 +404,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnExecutePackageBegin(ExecutePackageBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnExecutePackageBegin(args);
             }
@@ -412,7 +412,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnExecutePackageComplete(ExecutePackageCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnExecutePackageComplete(args);
             }
@@ -428,7 +428,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnApplyBegin(ApplyBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnApplyBegin(args);
             }
@@ -436,7 +436,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnApplyComplete(ApplyCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnApplyComplete(args);
                 // This reads the engine variable only for the log. The indexer is expected to find
@@ -458,7 +458,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnRegisterBegin(RegisterBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnRegisterBegin(args);
             }
@@ -466,7 +466,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnRegisterComplete(RegisterCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnRegisterComplete(args);
             }
@@ -474,7 +474,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnUnregisterBegin(UnregisterBeginEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnUnregisterBegin(args);
             }
@@ -482,7 +482,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnUnregisterComplete(UnregisterCompleteEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnUnregisterComplete(args);
             }
@@ -490,7 +490,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnElevate(ElevateEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnElevate(args);
             }
@@ -498,7 +498,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnError(Microsoft.Tools.WindowsInstallerXml.Bootstrapper.ErrorEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnError(args);
             }
@@ -506,7 +506,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnProgress(ProgressEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnProgress(args);
             }
@@ -514,7 +514,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnResolveSource(ResolveSourceEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnResolveSource(args);
 
@@ -525,7 +525,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnRestartRequired(RestartRequiredEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnRestartRequired(args);
             }
@@ -533,7 +533,7 @@ namespace VimbaBootstrapperUI
 
         public override void OnSystemShutdown(SystemShutdownEventArgs args)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnSystemShutdown(args);
                 m_logger.Log("Disallowed system request to shut down the bootstrapper application.");
@@ -549,7 +549,7 @@ namespace VimbaBootstrapperUI
         /// </summary>
         public void SetFeaturesRequestedState(LaunchAction action)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, action))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, action))
             {
                 foreach (PackageInfo package in Packages.Values)
                 {
@@ -613,7 +613,7 @@ namespace VimbaBootstrapperUI
          /// </summary>
          public void SetFeaturesRequestedState(InstallLevel installLevel)
         {
-            using (MethodLogger sml = new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, installLevel))
+            using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, installLevel))
             {
                 m_logger.Log(String.Format("Set features for install level {0} on a {1} bit machine.", installLevel, Is64BitProcessorArchtecture ? "64" : "32"));
 
