@@ -46,7 +46,7 @@ namespace VimbaBootstrapperUI
             {
                 base.OnDetectBegin(args);
 
-                m_logger.Log(String.Format("Reading feature mapping..."));
+                m_logger.Log("Reading feature mapping...");
                 XmlSerializer xmlSerializer = new XmlSerializer(typeof(FeatureMapping));
                 using (StringReader reader = new StringReader(Properties.Resources.VimbaFeatures))
                 {
@@ -56,19 +56,19 @@ namespace VimbaBootstrapperUI
                 // features or levels aborts detection here, before any package is seen.
                 if (m_featureMapping.Packages == null)
                 {
-                    throw new Exception(String.Format("No packages found in feature mapping."));
+                    throw new Exception("No packages found in feature mapping.");
                 }
 
                 if (m_featureMapping.Features == null)
                 {
-                    throw new Exception(String.Format("No features found in feature mapping."));
+                    throw new Exception("No features found in feature mapping.");
                 }
                 if (m_featureMapping.Levels == null)
                 {
-                    throw new Exception(String.Format("No levels found in feature mapping."));
+                    throw new Exception("No levels found in feature mapping.");
                 }
 
-                m_logger.Log(String.Format("Default feature mapping:"));
+                m_logger.Log("Default feature mapping:");
                 m_featureMapping.Trace(m_logger, "  ");
             }
         }
@@ -179,7 +179,7 @@ namespace VimbaBootstrapperUI
             using (new MethodLogger(m_logger, MethodInfo.GetCurrentMethod().Name, args))
             {
                 base.OnDetectRelatedBundle(args);
-                m_logger.Log(String.Format("Related bundle detected:"));
+                m_logger.Log("Related bundle detected:");
                 m_logger.Log(String.Format("    ProductCode: {0}", args.ProductCode));
                 m_logger.Log(String.Format("    Version    : {0}", args.Version));
                 m_logger.Log(String.Format("    Operation  : {0}", args.Operation));
