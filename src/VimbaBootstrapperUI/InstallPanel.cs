@@ -291,7 +291,7 @@ namespace VimbaBootstrapperUI
 
         private void CheckInstallFolder(TextBox folderTextBox)
         {
-            bool folderErrors = false;
+            bool isOnLocalDrive = false;
             DirectoryInfo di = null;
             // A path the constructor rejects leaves di null, so the error message is set below.
             try
@@ -320,12 +320,12 @@ namespace VimbaBootstrapperUI
                     // error below. The prefix test ignores case, so "c:\Tools" matches "C:\".
                     if (folderTextBox.Text.StartsWith(drive, StringComparison.InvariantCultureIgnoreCase))
                     {
-                        folderErrors = true;
+                        isOnLocalDrive = true;
                         break;
                     }
                 }
             }
-            if (folderErrors)
+            if (isOnLocalDrive)
             {
                 // Clearing or setting the error here changes what UpdateControls reads from
                 // m_errorProvider, and that decides whether Start is enabled.
