@@ -7,12 +7,12 @@ namespace VimbaBootstrapperUI
 {
     public partial class CustomFeatureSelectionForm : Form
     {
+        Logger m_logger;
         /// <summary>
         /// Built each time the form is shown. This maps every feature in the mapping to all of its
         /// required, non-hidden features, directly or through other features. The list may be
         /// empty.
         /// </summary>
-        Logger m_logger;
         Dictionary<string, List<FeatureMapping.Feature>> m_requiredFeatures;
         /// <summary>
         /// This is the reverse map: a required feature's name maps to every feature that needs it.
@@ -326,11 +326,11 @@ namespace VimbaBootstrapperUI
 
             foreach (FeatureMapping.Feature fmFeature in Model.FeatureMapping.Features)
             {
-                List<FeatureMapping.Feature> requiredFeatureNames = new List<FeatureMapping.Feature>();
-                GetRequiredFeatureNames(fmFeature, requiredFeatureNames);
-                m_requiredFeatures[fmFeature.Name] = requiredFeatureNames;
+                List<FeatureMapping.Feature> requiredFeatures = new List<FeatureMapping.Feature>();
+                GetRequiredFeatures(fmFeature, requiredFeatures);
+                m_requiredFeatures[fmFeature.Name] = requiredFeatures;
 
-                foreach (FeatureMapping.Feature requiredFeature in requiredFeatureNames)
+                foreach (FeatureMapping.Feature requiredFeature in requiredFeatures)
                 {
                     if (!m_dependentFeatures.ContainsKey(requiredFeature.Name))
                     {
@@ -347,7 +347,7 @@ namespace VimbaBootstrapperUI
         /// graph must be acyclic, because recursion continues even for features already in the
         /// list.
         /// </summary>
-        private void GetRequiredFeatureNames(FeatureMapping.Feature fmFeature,
+        private void GetRequiredFeatures(FeatureMapping.Feature fmFeature,
             List<FeatureMapping.Feature> resultList)
         {
             if (fmFeature.RequiredFeatures != null)
@@ -359,7 +359,7 @@ namespace VimbaBootstrapperUI
                     {
                         resultList.Add(fmRequiredFeature);    
                     }
-                    GetRequiredFeatureNames(fmRequiredFeature, resultList);
+                    GetRequiredFeatures(fmRequiredFeature, resultList);
                 }
             }
         }
