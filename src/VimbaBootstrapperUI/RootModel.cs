@@ -44,13 +44,13 @@ namespace VimbaBootstrapperUI
 
     public LaunchAction Action { get; set; }
 
-    /// <summary>Final result reported by the detect phase, a value greater then 0 means success</summary>
+    /// <summary>Final result reported by the detect phase, 0 means success and a negative value is an error code</summary>
     public int DetectStatus { get; private set; }
 
-    /// <summary>Final result reported by the plan phase, a value greater then 0 means success</summary>
+    /// <summary>Final result reported by the plan phase, 0 means success and a negative value is an error code</summary>
     public int PlanStatus { get; private set; }
 
-    /// <summary>Final result reported by the apply phase, a value greater then 0 means success</summary>
+    /// <summary>Final result reported by the apply phase, 0 means success and a negative value is an error code</summary>
     public int ApplyStatus { get; private set; }
 
     /// <summary>How the machine must be restarted after the apply phase</summary>
